@@ -26,12 +26,12 @@ public class PushKeyController : MonoBehaviour
             // otherwise be captured; listening continues until another key arrives.
             if (_rawKey == RawKey.LeftButton)
             {
-                displayKeyText.text = "Cant " + (RawKey.LeftButton).ToString();
+                displayKeyText.text = "Cant " + RawKey.LeftButton.ToString();
             }
             else
             {
-                Debug.Log("Detected key code: " + (RawKey)_rawKey);
-                displayKeyText.text = (_rawKey).ToString();
+                Debug.Log("Detected key code: " + _rawKey);
+                displayKeyText.text = _rawKey.ToString();
                 // Listening stops after the first accepted key, so later presses leave the chosen
                 // key unchanged.
                 isListening = false;
