@@ -140,7 +140,7 @@ public class UserScript : MonoBehaviourPunCallbacks
 
     // Other Functions
     [PunRPC]
-    private void SetImageForPlayer(string index)
+    private void SetImageForPlayer(string avatarAndNickName)
     {
         // Returns until Start has moved this object under the list content, since the lookup below
         // walks its siblings.
@@ -149,8 +149,8 @@ public class UserScript : MonoBehaviourPunCallbacks
         }
         // Index 1 is the nickname and index 0 the avatar name, e.g. "catburdansonrasinicknameBob"
         // gives "Bob" and "cat".
-        string _nickName = index.Split("burdansonrasinickname")[1];
-        string _imageName = index.Split("burdansonrasinickname")[0];
+        string _nickName = avatarAndNickName.Split("burdansonrasinickname")[1];
+        string _imageName = avatarAndNickName.Split("burdansonrasinickname")[0];
         
 
 
